@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CheatButton : UIButton {
+
+	public override void Released () {
+		TrophyManager.UnlockNearAll();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DeleteDataNotCheckButton : UIButton {
+
+	public override void Released () {
+		base.Released();
+		UIManager.SwitchUI(UIType.TitleUI);
+
+	}
+}
