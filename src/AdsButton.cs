@@ -29,8 +29,8 @@ public class AdsButton : UIButton {
 
 	public void Update()
 	{
-		ButtonColor();
 		CDtext.text = AdsManager.AdsCD.ToString();
+		ButtonColor();
 	}
 
 	private void ButtonColor() {

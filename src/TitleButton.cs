@@ -34,7 +34,7 @@ public class TitleButton : MonoBehaviour {
 		Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		Vector2 _point = new Vector2(point.x,point.y);
 
-		if(coll == Physics2D.OverlapPoint(_point) && UIManager.currentState == UIChangeState.Static && UIManager.currentLayer == 0){
+		if(coll == Physics2D.OverlapPoint(_point) && UIManager.currentState == UIType.Title && UIManager.currentLayer == 0){
 
 			if(Input.GetMouseButtonUp(0)){
 				ButtonReleased();

@@ -37,7 +37,7 @@ public class TitleCam : MonoBehaviour {
 
 	void Awake(){
 		instance = this;
-		if(QualitySettingUI.currentQuality == QualityState.Low){
+		if(QualitySettingUI.currentQuality == QualitySettingUI.Quality.Medium){
 			BloomPro b = Camera.main.GetComponent<BloomPro>();
 			if(b != null){
 				b.enabled = false;
@@ -275,7 +275,7 @@ public class TitleCam : MonoBehaviour {
 
 
 	public void Tap(){
-		if(TrophyManager.trophies[Music.player.que-1] == 1 && UIManager.currentLayer == 0 && UIManager.currentState == UIChangeState.Static && isInputable){
+		if(TrophyManager.trophies[Music.player.que-1] == 1 && UIManager.currentLayer == 0 && UIManager.currentState == UIType.Title && isInputable){
 			isStart = true;
 		}
 	}

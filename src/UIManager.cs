@@ -43,7 +43,7 @@ public class UIManager : MonoBehaviour {
 		}
 	}
 
-	public static void SwitchUI (UIType type, int layerID)
+	public static void SwitchUI (UIType type, int layerID = 0)
 	{	
 		// Does nothing until AssetHolder is initialised, while the layer-only overload has no such
 		// check.

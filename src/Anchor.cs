@@ -1,0 +1,6 @@
+/*
+ * Where a UIButton is anchored on the screen.
+ */
+public enum Anchor {
+	Middle,
+}

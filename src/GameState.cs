@@ -1,0 +1,7 @@
+/*
+ * The layer ids of the Play screen.
+ */
+public enum GameState {
+	Playing,
+	Pause,
+}
