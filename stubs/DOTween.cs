@@ -7,7 +7,6 @@ using System;
 namespace DG.Tweening {
 
 public enum Ease {
-	Linear,
 	InOutSine,
 	OutSine,
 	InCubic,

@@ -5,7 +5,7 @@
  */
 namespace UnityEngine {
 
-public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 public enum KeyCode { None, Space, Z, Escape }
 

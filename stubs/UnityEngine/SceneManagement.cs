@@ -16,7 +16,7 @@ public class AsyncOperation : YieldInstruction {
 
 namespace UnityEngine.SceneManagement {
 
-public enum LoadSceneMode { Single, Additive }
+public enum LoadSceneMode { Single }
 
 public struct Scene {
 	public string name;
