@@ -222,10 +222,11 @@ public static class Engine {
 	{
 		SceneManagement.SceneManager.Activate();
 		Time.Advance();
-		foreach (var b in Behaviours().Where(b => !b.started)) {
-			b.started = true;
-			Send(b, "Start");
-		}
+		foreach (var b in Behaviours())
+			if (!b.started && b.isActiveAndEnabled) {
+				b.started = true;
+				Send(b, "Start");
+			}
 		Each("Update");
 		foreach (var c in coroutines.ToList())
 			c.Step();
@@ -237,7 +238,7 @@ public static class Engine {
 		Input.EndFrame();
 	}
 
-	static List<MonoBehaviour> Behaviours () => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+	static List<MonoBehaviour> Behaviours () => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
 	static void Each (string message)
 	{
