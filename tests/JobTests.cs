@@ -8,8 +8,6 @@ public class JobTests {
 
 	static T Find<T> (string name) => GameObject.Find(name).GetComponent<T>();
 
-	static string[] With (string[] a, params string[] b) => a.Concat(b).ToArray();
-
 	[Fact]
 	public void Job01_StartLoadsTheTitleAndGreetsOnlyTheFirstTime ()
 	{

@@ -65,6 +65,9 @@ public static class Play {
 		return output.ToString();
 	}
 
+	/// <summary>The commands of a, then those of b.</summary>
+	public static string[] With (string[] a, params string[] b) => a.Concat(b).ToArray();
+
 	/// <summary>The status lines printed.</summary>
 	public static string[] Status (string output) => output.Split('\n').Where(l => l.StartsWith("[")).ToArray();
 

@@ -73,7 +73,7 @@ public class RuleTests {
 			PlayerPrefs.SetInt("Rated", 1);
 		TitleCam.rateCoolDown = coolDown;
 		LevelDesign.score = score;
-		var o = Then(Game.Append("wait 8").ToArray());
+		var o = Then(With(Game, "wait 8"));
 		Assert.Equal(asks, o.Contains("dialog: Like this game?"));
 		Assert.Equal(asks ? coolDown : Math.Max(coolDown - 1, 0), TitleCam.rateCoolDown);
 	}
