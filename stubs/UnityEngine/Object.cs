@@ -235,6 +235,7 @@ public static class Engine {
 		foreach (var g in doomed.ToList())
 			Kill(g);
 		doomed.Clear();
+		StopInactive();
 		Input.EndFrame();
 	}
 
@@ -293,7 +294,6 @@ public static class Engine {
 			o.components.ForEach(c => c.destroyed = true);
 			objects.Remove(o);
 		}
-		StopInactive();
 	}
 
 	// The serializer leaves serialized arrays and lists empty, not null.
@@ -313,6 +313,7 @@ public static class Engine {
 	{
 		foreach (var g in objects.Where(o => o.transform.parent is null && !o.kept).ToList())
 			Kill(g);
+		StopInactive();
 	}
 }
 }
