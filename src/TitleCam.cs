@@ -131,7 +131,7 @@ public class TitleCam : MonoBehaviour {
 	IEnumerator TitleUI(){
 		
 
-		StartCoroutine(EasingCoroutine(transform,transform.position + 10 * Vector3.down,transform.position,1.5f,Ease.OutElastic,1.7f));
+		Coroutine entry = StartCoroutine(EasingCoroutine(transform,transform.position + 10 * Vector3.down,transform.position,1.5f,Ease.OutElastic,1.7f));
 
 		isInputable = false;
 		PlayerController.Playable = true;
@@ -184,8 +184,9 @@ public class TitleCam : MonoBehaviour {
 
 
 
+		StopCoroutine(entry);
 		StartCoroutine(EasingCoroutine(transform,transform.position,transform.position - 10 * Vector3.down,0.35f,Ease.InBack,3f));
-		StartCoroutine(EasingCoroutine(fragile.transform,transform.position,fragile.transform.position + 3 * Vector3.up,0.35f,Ease.InBack,1.7f));
+		StartCoroutine(EasingCoroutine(fragile.transform,fragile.transform.position,fragile.transform.position + 3 * Vector3.up,0.35f,Ease.InBack,1.7f));
 		Sfx.player.PlaySFX(gameStartSfx,0.7f);
 		if(isGotoCredits){
 			ScenePreloader.LoadScene("Credits");

@@ -1,12 +1,14 @@
 /*
  * Shows a pop-up for a new record, the EPIC badge or an unlocked theme. Awake keeps the single
  * instance and hides it, and the static Play fills the two text lines and then starts two
- * coroutines side by side. ShowAnimation opens, holds and collapses the panel and then hides it,
- * while ColorAnimation flashes the background and fades in the second line. Each timed loop adds
+ * coroutines side by side; a pop-up asked for while one is showing waits its turn. ShowAnimation
+ * opens, holds and collapses the panel and then hides it and shows the next one waiting, while
+ * ColorAnimation flashes the background and fades in the second line. Each timed loop adds
  * deltaTime divided by timeScale, so durations stay in real seconds at any game speed.
  */
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class TrophyHint : MonoBehaviour {
 
@@ -19,6 +21,7 @@ public class TrophyHint : MonoBehaviour {
 	public AudioClip sfx;
 
 	public bool isPlaying;
+	static Queue<string> waiting = new Queue<string>();
 
 	void Awake () {
 		instance = this;
@@ -34,6 +37,10 @@ public class TrophyHint : MonoBehaviour {
 	/// </summary>
 	public static void Play (string songName)
 	{
+		if (instance.isPlaying) {
+			waiting.Enqueue(songName);
+			return;
+		}
 		instance.gameObject.SetActive(true);
 
 		if (songName == "HighScore") {
@@ -115,6 +122,8 @@ public class TrophyHint : MonoBehaviour {
 
 		gameObject.SetActive(false);
 		isPlaying = false;
+		if (waiting.Count > 0)
+			Play(waiting.Dequeue());
 	}
 
 	IEnumerator ColorAnimation ()

@@ -17,7 +17,8 @@ public class UILayerTag : MonoBehaviour {
 		foreach (var b in buttonTags) {
 			b.layer = layer;
 			b.Init();
-			buttons.Add(b);
+			if (!buttons.Contains(b))
+				buttons.Add(b);
 		}
 	}
 

@@ -150,9 +150,12 @@ public class JobTests {
 	[Fact]
 	public void Job11_UnlockedTrophiesAreWalkedToOnTheTitle ()
 	{
-		var o = Run("wait 1", "key Z", "wait 0.5");
-		Assert.Contains("THEME UNLOCKED / Level Four", Last(o));
-		o = Then("wait 25");
+		var o = Run("wait 3", "key Z", "wait 0.5");
+		Assert.Contains("THEME UNLOCKED / Level One", Last(o));
+		// Each pop-up of the check shows in its turn, none cut short by the next.
+		o = Then(Enumerable.Repeat("wait 0.5", 50).ToArray());
+		var shown = Status(o).Where(s => s.Contains(" / ")).Select(s => s.Split(" / ")[1]).Distinct();
+		Assert.Equal(new[] { "Level One", "Who Your Are", "Apocalypse", "Honesty & Time", "Doesn't Matter", "StarDrive", "LΞGΞND", "EPIC Badge", "Level Four" }, shown);
 		Assert.Equal(8, Count(o, "SFX plays unlock"));
 		Assert.Contains("song 9 unlocked | trophies 111111111", Last(o));
 		Assert.Equal(1, PlayerPrefs.GetInt("StarDrive"));

@@ -48,6 +48,7 @@ public class TrophyManagerTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("LevelOne"));
 		Assert.Equal(50, PlayerPrefs.GetInt("ScoreInOneGame"));
 		Assert.Equal(new[] { (int)TrophyGift.LevelOne }, trophiesReadyToUnlock);
+		Play.Then("wait 3");  // it waits for the start's Light pop-up to end
 		Assert.Equal("Level One", TrophyHint.instance.textMeshLineTwo.text);
 	}
 
